@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class GM : MonoBehaviour {
+
+    static public GM current;
+
+    public GameObject[] particle;
+     Camera Main;
+
+
+	// Use this for initialization
+	void Start () {
+        // The first instance becomes current; any later one destroys its whole GameObject.
+        if (current == null)
+            current = this;
+        else
+            Destroy(this.gameObject);
+        Main = Camera.main;
+	}
+
+    public void getParticle(int i, Vector3 v)
+    {
+        if (paraGlobal.EnableParticle)
+        {
+            // All spawned effects are parented under one tagged pool object, created on demand, so
+            // one Destroy clears them.
+            GameObject oo = GameObject.FindGameObjectWithTag("Particle");
+            if (oo == null)
+            {
+                oo = new GameObject("ParticlePool");
+                oo.tag = "Particle";
+            }
+
+            Vector3 pos = Main.transform.position;
+            pos = v;
+
+
+            // Indexes at or past the array length spawn nothing.
+            if (particle.Length > 0 && i < particle.Length)
+            {
+                GameObject pp = (GameObject)Instantiate(particle[i], pos, Quaternion.identity);
+                pp.transform.parent = oo.transform;
+            }
+        }
+    }
+
+    public void destroyParticles()
+    {
+        Destroy(GameObject.FindGameObjectWithTag("Particle"));
+        // Effects tagged "ParticleOnObject" sit outside the pool and must be destroyed one by one.
+        GameObject[] paursu = GameObject.FindGameObjectsWithTag("ParticleOnObject");
+        for (int i = 0; i < paursu.Length; i++)
+        {
+            Destroy(paursu[i]);
+        }
+    }
+}
