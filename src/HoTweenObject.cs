@@ -1,0 +1,6 @@
+using UnityEngine;
+using Holoville.HOTween;
+
+public class HoTweenObject : MonoBehaviour {
+	public EaseType type = EaseType.EaseOutElastic;
+}

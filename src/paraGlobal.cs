@@ -1,0 +1,3 @@
+public class paraGlobal {
+	public static bool EnableParticle = true;
+}
