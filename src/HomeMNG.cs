@@ -12,6 +12,7 @@ public class HomeMNG : MonoBehaviour {
 		// Unity reports the Android back button as Escape, so this check also catches it.
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{
+			Application.Quit();
 		}
 	}
 }

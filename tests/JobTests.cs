@@ -87,6 +87,17 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void BackKeyAtHomeQuitsTheGame() {
+		Application.quitRequested = false;
+		Make("home").AddComponent<HomeMNG>();
+		Engine.Step(0.02f);
+		Assert.False(Application.quitRequested);
+		Input.Press(KeyCode.Escape);
+		Engine.Step(0.02f);
+		Assert.True(Application.quitRequested);
+	}
+
+	[Fact]
 	public void LoadingShowsInterstitialHalfwayThenLoadsNextScene() {
 		Loading.NADMOB = 0;
 		Loading.nextScene = "game1";
