@@ -28,9 +28,7 @@ public class SaveImageFile : MonoBehaviour {
 		if (tex!=null) {
 			byte[] bytes = tex.EncodeToPNG (); 
 			string internalCachePath= string.Empty;
-			// hh is a 12-hour clock with no AM/PM mark, so 09:00 and 21:00 on one day give the
-			// same name.
-			internalCachePath= "/mnt/sdcard/Nail_" + DateTime.Now.ToString("hhmmssMMddyyyy")
+			internalCachePath= "/mnt/sdcard/Nail_" + DateTime.Now.ToString("HHmmssMMddyyyy")
 					 + ".png";
 			File.WriteAllBytes (internalCachePath, bytes);
 				saveok.SetActive(true);

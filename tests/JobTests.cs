@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,7 +19,7 @@ public class JobTests {
 	}
 
 	static void Run(float seconds) {
-		for (int i = 0; i < System.Math.Round(seconds / 0.02f); i++) Engine.Step(0.02f);
+		for (int i = 0; i < Math.Round(seconds / 0.02f); i++) Engine.Step(0.02f);
 	}
 
 	static GameObject Make(string name, string tag = "Untagged", bool active = true) {
@@ -250,6 +253,26 @@ public class JobTests {
 		Assert.False(o.activeSelf || popup.midbg.activeSelf);
 		Assert.Equal(new Vector3(5f, 5f, 1f), o.transform.position);
 		Assert.Equal(30f, o.transform.eulerAngles.z);
+	}
+
+	[Fact]
+	public void SavePictureWritesPngWith24HourName() {
+		Directory.CreateDirectory("/mnt/sdcard");
+		string[] before = Directory.GetFiles("/mnt/sdcard");
+		SaveImageFile save = Make("save").AddComponent<SaveImageFile>();
+		save.saveok = Make("saveok", active: false);
+		save.gameObject.SendMessage("OnMouseDown");
+		Assert.False(save.saveok.activeSelf);
+		Assert.Equal(before, Directory.GetFiles("/mnt/sdcard"));
+		save.tex = new Texture2D(4, 4);
+		string first = DateTime.Now.ToString("HHmmssMMddyyyy");
+		save.gameObject.SendMessage("OnMouseDown");
+		string file = Assert.Single(Directory.GetFiles("/mnt/sdcard").Except(before));
+		byte[] png = File.ReadAllBytes(file);
+		File.Delete(file);
+		Assert.Contains(Path.GetFileName(file), new[] { first, DateTime.Now.ToString("HHmmssMMddyyyy") }.Select(n => "Nail_" + n + ".png"));
+		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+		Assert.True(save.saveok.activeSelf);
 	}
 
 	static btn_loadScene Button(btn_loadScene.SCENE scene, bool effect) {
