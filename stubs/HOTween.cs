@@ -22,9 +22,9 @@ namespace Holoville.HOTween {
 		internal EaseType easeType;
 		internal TweenDelegate.TweenCallback onComplete;
 
-		public TweenParms Prop(string propertyName, Vector3 endValue) { properties[propertyName] = endValue; return this; }
-		public TweenParms Ease(EaseType easeType) { this.easeType = easeType; return this; }
-		public TweenParms OnComplete(TweenDelegate.TweenCallback function) { onComplete = function; return this; }
+		public void Prop(string propertyName, Vector3 endValue) { properties[propertyName] = endValue; }
+		public void Ease(EaseType easeType) { this.easeType = easeType; }
+		public void OnComplete(TweenDelegate.TweenCallback function) { onComplete = function; }
 	}
 
 	public class HOTween : MonoBehaviour {

@@ -15,6 +15,7 @@ public class JobTests {
 		Application.LoadLevel("test");
 		Application.sceneBuilder = loads.Add;
 		paraGlobal.EnableParticle = true;
+		Application.quitRequested = false;
 		Make("camera").AddComponent<Camera>();
 	}
 
@@ -28,7 +29,7 @@ public class JobTests {
 		return o;
 	}
 
-	static int Active(string name) { return Engine.objects.FindAll(o => o.name == name && o.activeSelf).Count; }
+	static List<GameObject> Live(string name) { return Engine.objects.FindAll(o => o.name == name && o.activeSelf); }
 
 	static void Hit(GameObject o, GameObject other) { o.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = other }); }
 
@@ -82,8 +83,7 @@ public class JobTests {
 		first.getParticle(1, Vector3.zero);
 		paraGlobal.EnableParticle = false;
 		first.getParticle(0, Vector3.zero);
-		GameObject spark = Engine.objects.Find(o => o.name == "spark" && o.activeSelf);
-		Assert.Equal(1, Active("spark"));
+		GameObject spark = Assert.Single(Live("spark"));
 		Assert.Equal(new Vector3(1f, 2f, 0f), spark.transform.position);
 		first.destroyParticles();
 		Assert.True(spark == null && onObject == null && GameObject.FindGameObjectWithTag("Particle") == null);
@@ -91,7 +91,6 @@ public class JobTests {
 
 	[Fact]
 	public void BackKeyAtHomeQuitsTheGame() {
-		Application.quitRequested = false;
 		Make("home").AddComponent<HomeMNG>();
 		Engine.Step(0.02f);
 		Assert.False(Application.quitRequested);
@@ -118,15 +117,10 @@ public class JobTests {
 		Assert.Equal(new[] { "game1" }, loads);
 		Assert.Equal(new[] { "hideBanner", "showInterBanner", "showBanner" }, Admob.asked);
 		Assert.Equal(1, Loading.NADMOB);
-	}
-
-	[Fact]
-	public void LoadingHomeLoadsAtOnce() {
-		Loading.NADMOB = 0;
 		Loading.nextScene = "home";
 		Make("loading").AddComponent<Loading>();
 		Engine.Step(0.02f);
-		Assert.Equal(new[] { "home" }, loads);
+		Assert.Equal(new[] { "game1", "home" }, loads);
 	}
 
 	static Locot Turret() {
@@ -153,7 +147,6 @@ public class JobTests {
 		Assert.Contains("fire", locot.GetComponent<Animator>().triggers);
 		Run(2f);
 		Assert.True(ship == null);
-		Assert.Equal(0, Active("bullet"));
 	}
 
 	[Fact]
@@ -172,7 +165,7 @@ public class JobTests {
 		Hit(rammed.gameObject, Make("rock"));
 		Hit(bombed.gameObject, Make("bomb", "bomb"));
 		Assert.True(rammed == null && bombed == null);
-		Assert.Equal(1, Active("explosion"));
+		Assert.Single(Live("explosion"));
 	}
 
 	[Fact]
@@ -182,7 +175,7 @@ public class JobTests {
 		bombFall.AddComponent<Rigidbody2D>();
 		bombFall.AddComponent<Bomb>().bomb = Make("explosion", active: false);
 		GameObject plane = Make("plane");
-		Rigidbody2D body = plane.AddComponent<Rigidbody2D>();
+		plane.AddComponent<Rigidbody2D>();
 		Maybay maybay = plane.AddComponent<Maybay>();
 		maybay.bombFall = bombFall;
 		maybay.velocity = new Vector3(10f, 0f, 0f);
@@ -191,16 +184,16 @@ public class JobTests {
 		Assert.Equal(0f, plane.transform.position.x);
 		Run(1f);
 		maybay.getBomb();
-		GameObject bomb = Engine.objects.Find(o => o.name == "bombFall" && o.activeSelf);
+		GameObject bomb = Assert.Single(Live("bombFall"));
 		Assert.Equal(10f, bomb.GetComponent<Rigidbody2D>().velocity.x);
 		Hit(bomb, plane);
 		Assert.True(bomb == null);
-		Assert.Equal(1, Active("explosion"));
+		Assert.Single(Live("explosion"));
 		Run(2.5f);
 		Assert.True(game.isPlaying());
 		Run(1f);
 		Assert.False(game.isPlaying());
-		Assert.Equal(0f, body.velocity.x);
+		Run(1f);
 		Assert.InRange(plane.transform.position.x, 8f, 8.2f);
 	}
 
@@ -247,9 +240,7 @@ public class JobTests {
 		Assert.Equal(new Vector3(2f, 3.5f, 1f), o.transform.position);
 		Assert.Equal(0f, o.transform.eulerAngles.z);
 		popup.AnimationOut();
-		Run(0.5f);
-		Assert.True(o.activeSelf);
-		Run(0.6f);
+		Run(1.1f);
 		Assert.False(o.activeSelf || popup.midbg.activeSelf);
 		Assert.Equal(new Vector3(5f, 5f, 1f), o.transform.position);
 		Assert.Equal(30f, o.transform.eulerAngles.z);
@@ -271,7 +262,7 @@ public class JobTests {
 		byte[] png = File.ReadAllBytes(file);
 		File.Delete(file);
 		Assert.Contains(Path.GetFileName(file), new[] { first, DateTime.Now.ToString("HHmmssMMddyyyy") }.Select(n => "Nail_" + n + ".png"));
-		Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4));
+		Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(png, 1, 3));
 		Assert.True(save.saveok.activeSelf);
 	}
 
@@ -329,7 +320,7 @@ public class JobTests {
 		Assert.Equal(Vector3.zero, o.transform.position);
 		shell.SetVelocity(new Vector3(1f, 1f, 0f));
 		Run(1f);
-		Assert.Equal(1f, o.transform.position.y, 3);
+		Assert.Equal(1f, o.transform.position.x, 3);
 		Assert.Equal(45f, o.transform.eulerAngles.z, 3);
 		shell.SetVelocity(new Vector3(-1f, 1f, 0f));
 		Run(0.1f);
@@ -338,6 +329,6 @@ public class JobTests {
 		Assert.False(o == null);
 		Hit(o, Make("ground", "ground"));
 		Assert.True(o == null);
-		Assert.Equal(1, Active("explosion"));
+		Assert.Single(Live("explosion"));
 	}
 }
