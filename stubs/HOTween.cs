@@ -67,10 +67,8 @@ namespace Holoville.HOTween {
 			}
 		}
 
-		static float OutElastic(float t) {
-			if (t <= 0f || t >= 1f) return t <= 0f ? 0f : 1f;
-			return (float)(Math.Pow(2, -10 * t) * Math.Sin((t - 0.075) * 2 * Math.PI / 0.3) + 1);
-		}
+		// Zero at the start; at the end Update sets the end values themselves.
+		static float OutElastic(float t) => (float)(Math.Pow(2, -10 * t) * Math.Sin((t - 0.075) * 2 * Math.PI / 0.3) + 1);
 
 		static float OutBounce(float t) {
 			if (t < 1 / 2.75f) return 7.5625f * t * t;
