@@ -25,7 +25,8 @@ public class Solider : MonoBehaviour {
         else
         {
             animator.SetBool("Idle", true);
-            // Once the soldier is kinematic, physics no longer moves it.
+            // A kinematic body still moves by its velocity, so the soldier's is zeroed too.
+            this.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
             this.GetComponent<Rigidbody2D>().isKinematic = true;
         }
       

@@ -220,7 +220,7 @@ public class JobTests {
 		Assert.InRange(soldier.transform.position.x, 0.25f, 0.5f);
 		Run(2.2f);
 		float x = soldier.transform.position.x;
-		Assert.True(walker.animator.bools["Idle"] && body.isKinematic);
+		Assert.True(walker.animator.bools["Idle"] && body.isKinematic && body.velocity.x == 0f);
 		Assert.InRange(x, 0.35f, 3.1f);
 		Run(1f);
 		Assert.Equal(x, soldier.transform.position.x);
