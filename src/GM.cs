@@ -38,7 +38,7 @@ public class GM : MonoBehaviour {
             // Indexes at or past the array length spawn nothing.
             if (particle.Length > 0 && i < particle.Length)
             {
-                GameObject pp = (GameObject)Instantiate(particle[i], pos, Quaternion.identity);
+                GameObject pp = Instantiate(particle[i], pos, Quaternion.identity);
                 pp.transform.parent = oo.transform;
             }
         }

@@ -42,8 +42,8 @@ public class Locot : MonoBehaviour {
                 // Ships can only become targets once this turret has fired at a soldier at least
                 // once.
                 _fireShip = true;
-                GameObject command = (GameObject)Instantiate(bullet, fire.position, Quaternion.identity);
-                GameObject flashLocot = (GameObject)Instantiate(flash, fire.position, Quaternion.identity);
+                GameObject command = Instantiate(bullet, fire.position, Quaternion.identity);
+                GameObject flashLocot = Instantiate(flash, fire.position, Quaternion.identity);
                 _animator.SetTrigger("fire");
                 command.GetComponent<Bullet>().SetTarget(solider[Random.Range(0, solider.Length)].transform);
             }
@@ -51,8 +51,8 @@ public class Locot : MonoBehaviour {
                 GameObject[] ships = GameObject.FindGameObjectsWithTag("ship");
                 if (ships.Length > 0)
                 {
-                    GameObject command = (GameObject)Instantiate(bullet, fire.position, Quaternion.identity);
-                    GameObject flashLocot = (GameObject)Instantiate(flash, fire.position, Quaternion.identity);
+                    GameObject command = Instantiate(bullet, fire.position, Quaternion.identity);
+                    GameObject flashLocot = Instantiate(flash, fire.position, Quaternion.identity);
                     command.GetComponent<Bullet>().SetTarget(ships[Random.Range(0, ships.Length)].transform);
                     _animator.SetTrigger("fire");
            

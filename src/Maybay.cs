@@ -8,7 +8,7 @@ public GameObject bombFall;
     private int _turnCount = 1;
 
     public void getBomb() {        
-        GameObject bomb = (GameObject)Instantiate(bombFall, position.transform.position, Quaternion.identity);
+        GameObject bomb = Instantiate(bombFall, position.transform.position, Quaternion.identity);
         bomb.GetComponent<Bomb>().SetVelocity(velocity);
 
     }
