@@ -15,8 +15,7 @@ public class Background : MonoBehaviour {
             // Wrapped into [0,1); at speed 0.1, 15 s of play gives offset 0.5.
             float offsety = Mathf.Repeat(time * speed, 1f);
 
-            Vector2 vector = new Vector2(offsety, 0);
-            GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", vector);
+            GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", new Vector2(offsety, 0));
         }
     }
 }

@@ -5,7 +5,6 @@ public class GM : MonoBehaviour {
     static public GM current;
 
     public GameObject[] particle;
-     Camera Main;
 
 
 	// Use this for initialization
@@ -15,7 +14,6 @@ public class GM : MonoBehaviour {
             current = this;
         else
             Destroy(this.gameObject);
-        Main = Camera.main;
 	}
 
     public void getParticle(int i, Vector3 v)
@@ -31,14 +29,10 @@ public class GM : MonoBehaviour {
                 oo.tag = "Particle";
             }
 
-            Vector3 pos = Main.transform.position;
-            pos = v;
-
-
             // Indexes at or past the array length spawn nothing.
             if (particle.Length > 0 && i < particle.Length)
             {
-                GameObject pp = Instantiate(particle[i], pos, Quaternion.identity);
+                GameObject pp = Instantiate(particle[i], v, Quaternion.identity);
                 pp.transform.parent = oo.transform;
             }
         }

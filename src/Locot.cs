@@ -43,7 +43,7 @@ public class Locot : MonoBehaviour {
                 // once.
                 _fireShip = true;
                 GameObject command = Instantiate(bullet, fire.position, Quaternion.identity);
-                GameObject flashLocot = Instantiate(flash, fire.position, Quaternion.identity);
+                Instantiate(flash, fire.position, Quaternion.identity);
                 _animator.SetTrigger("fire");
                 command.GetComponent<Bullet>().SetTarget(solider[Random.Range(0, solider.Length)].transform);
             }
@@ -52,7 +52,7 @@ public class Locot : MonoBehaviour {
                 if (ships.Length > 0)
                 {
                     GameObject command = Instantiate(bullet, fire.position, Quaternion.identity);
-                    GameObject flashLocot = Instantiate(flash, fire.position, Quaternion.identity);
+                    Instantiate(flash, fire.position, Quaternion.identity);
                     command.GetComponent<Bullet>().SetTarget(ships[Random.Range(0, ships.Length)].transform);
                     _animator.SetTrigger("fire");
            

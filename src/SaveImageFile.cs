@@ -27,8 +27,7 @@ public class SaveImageFile : MonoBehaviour {
 	{	
 		if (tex!=null) {
 			byte[] bytes = tex.EncodeToPNG (); 
-			string internalCachePath= string.Empty;
-			internalCachePath= "/mnt/sdcard/Nail_" + DateTime.Now.ToString("HHmmssMMddyyyy")
+			string internalCachePath= "/mnt/sdcard/Nail_" + DateTime.Now.ToString("HHmmssMMddyyyy")
 					 + ".png";
 			File.WriteAllBytes (internalCachePath, bytes);
 				saveok.SetActive(true);
