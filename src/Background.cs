@@ -13,9 +13,9 @@ public class Background : MonoBehaviour {
             // Time only accumulates while playing, so the scroll freezes in place during pauses.
             time += Time.deltaTime;
             // Wrapped into [0,1); at speed 0.1, 15 s of play gives offset 0.5.
-            float offsety = Mathf.Repeat(time * speed, 1f);
+            float offset = Mathf.Repeat(time * speed, 1f);
 
-            GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", new Vector2(offsety, 0));
+            GetComponent<Renderer>().sharedMaterial.SetTextureOffset("_MainTex", new Vector2(offset, 0));
         }
     }
 }

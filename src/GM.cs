@@ -22,18 +22,18 @@ public class GM : MonoBehaviour {
         {
             // All spawned effects are parented under one tagged pool object, created on demand, so
             // one Destroy clears them.
-            GameObject oo = GameObject.FindGameObjectWithTag("Particle");
-            if (oo == null)
+            GameObject pool = GameObject.FindGameObjectWithTag("Particle");
+            if (pool == null)
             {
-                oo = new GameObject("ParticlePool");
-                oo.tag = "Particle";
+                pool = new GameObject("ParticlePool");
+                pool.tag = "Particle";
             }
 
             // Indexes at or past the array length spawn nothing.
             if (particle.Length > 0 && i < particle.Length)
             {
-                GameObject pp = Instantiate(particle[i], v, Quaternion.identity);
-                pp.transform.parent = oo.transform;
+                GameObject effect = Instantiate(particle[i], v, Quaternion.identity);
+                effect.transform.parent = pool.transform;
             }
         }
     }
@@ -42,10 +42,10 @@ public class GM : MonoBehaviour {
     {
         Destroy(GameObject.FindGameObjectWithTag("Particle"));
         // Effects tagged "ParticleOnObject" sit outside the pool and must be destroyed one by one.
-        GameObject[] paursu = GameObject.FindGameObjectsWithTag("ParticleOnObject");
-        for (int i = 0; i < paursu.Length; i++)
+        GameObject[] effects = GameObject.FindGameObjectsWithTag("ParticleOnObject");
+        for (int i = 0; i < effects.Length; i++)
         {
-            Destroy(paursu[i]);
+            Destroy(effects[i]);
         }
     }
 }

@@ -35,25 +35,25 @@ public class Locot : MonoBehaviour {
             // each new interval.
             _timeCount = 0;
             _emision = Random.Range(0.6f, 1.5f);
-            GameObject[] solider = GameObject.FindGameObjectsWithTag("solider");            
-            if (solider.Length > 0)
+            GameObject[] soldiers = GameObject.FindGameObjectsWithTag("solider");            
+            if (soldiers.Length > 0)
             {
                 
                 // Ships can only become targets once this turret has fired at a soldier at least
                 // once.
                 _fireShip = true;
-                GameObject command = Instantiate(bullet, fire.position, Quaternion.identity);
+                GameObject shot = Instantiate(bullet, fire.position, Quaternion.identity);
                 Instantiate(flash, fire.position, Quaternion.identity);
                 _animator.SetTrigger("fire");
-                command.GetComponent<Bullet>().SetTarget(solider[Random.Range(0, solider.Length)].transform);
+                shot.GetComponent<Bullet>().SetTarget(soldiers[Random.Range(0, soldiers.Length)].transform);
             }
             else if (_fireShip) {
                 GameObject[] ships = GameObject.FindGameObjectsWithTag("ship");
                 if (ships.Length > 0)
                 {
-                    GameObject command = Instantiate(bullet, fire.position, Quaternion.identity);
+                    GameObject shot = Instantiate(bullet, fire.position, Quaternion.identity);
                     Instantiate(flash, fire.position, Quaternion.identity);
-                    command.GetComponent<Bullet>().SetTarget(ships[Random.Range(0, ships.Length)].transform);
+                    shot.GetComponent<Bullet>().SetTarget(ships[Random.Range(0, ships.Length)].transform);
                     _animator.SetTrigger("fire");
            
                 }

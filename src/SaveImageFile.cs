@@ -27,9 +27,9 @@ public class SaveImageFile : MonoBehaviour {
 	{	
 		if (tex!=null) {
 			byte[] bytes = tex.EncodeToPNG (); 
-			string internalCachePath= "/mnt/sdcard/Nail_" + DateTime.Now.ToString("HHmmssMMddyyyy")
+			string path= "/mnt/sdcard/Nail_" + DateTime.Now.ToString("HHmmssMMddyyyy")
 					 + ".png";
-			File.WriteAllBytes (internalCachePath, bytes);
+			File.WriteAllBytes (path, bytes);
 				saveok.SetActive(true);
 		} 
 	} 
