@@ -46,7 +46,7 @@ public class PopupAni : MonoBehaviour {
 	{
 		TweenParms parms = new TweenParms();
 		// The exit target is the fixed world point (0,10), not relative to the camera.
-		parms.Prop("position", new Vector3(0f,0f+10,transform.position.z));
+		parms.Prop("position", new Vector3(0f,10f,transform.position.z));
 		parms.Prop("rotation", new Vector3(0f,0f,0f));
 		parms.Prop("localScale", new Vector3(1f,1f,1f));
 		parms.Ease(EaseType.EaseInBounce);
